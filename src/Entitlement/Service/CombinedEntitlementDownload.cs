@@ -2,7 +2,6 @@ using System;
 using Torritix.CDA.Entitlement.Contracts.Models;
 using System.Runtime.Serialization;
 using Torritix.CDA.DigitalFulfillment.Contracts;
-using Torritix.CDA.DigitalFulfillment.Contracts.Enums;
 using Torritix.CDA.Entitlement.Contracts.Enums;
 
 namespace Torritix.Entitlement.Service

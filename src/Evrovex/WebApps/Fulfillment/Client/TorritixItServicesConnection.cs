@@ -11,8 +11,6 @@ using Torritix.CDA.Entitlement.Contracts;
 using Torritix.CDA.Entitlement.Contracts.Models;
 using Torritix.CDA.Entitlement.Contracts.Enums;
 using Torritix.CDA.DigitalFulfillment.Contracts;
-using Torritix.CDA.DigitalFulfillment.Contracts.Enums;
-using Torritix.CDA.DigitalFulfillment.Contracts.Exceptions;
 using Torritix.CDA.ClientServices.Contracts;
 using Torritix.Evrovex.Core;
 
