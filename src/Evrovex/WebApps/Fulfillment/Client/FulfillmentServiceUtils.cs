@@ -1,6 +1,7 @@
 #region Using directives
 
 using System;
+using System.Configuration;
 using System.IO;
 using System.Xml;
 using System.Runtime.Serialization;
@@ -68,8 +69,9 @@ namespace Torritix.Evrovex.WebApps.Fulfillment.Client
 			if (_fakeFulfillmentConnection != null)
 				return _fakeFulfillmentConnection;
 
-			Log.DebugFormat("Connecting to Services URL: {0}", "https://services.example/");
-			IFulfillmentConnection connection = CreateConnection("https://services.example/");
+			string servicesUrl = ConfigurationManager.AppSettings["ServicesUrl"] ?? "https://services.example/";
+			Log.DebugFormat("Connecting to Services URL: {0}", servicesUrl);
+			IFulfillmentConnection connection = CreateConnection(servicesUrl);
 			return connection;
 
 		}
