@@ -23,14 +23,14 @@ namespace Torritix.Evrovex.WebApps.Fulfillment.Client
 		/// </summary>
 		public static GenericEndpointBehavior FindEndpoint(ServiceEndpoint endpoint)
 		{
-			GenericEndpointBehavior gxc = endpoint.Behaviors.Find<GenericEndpointBehavior>();
-			if (gxc == null)
+			GenericEndpointBehavior behavior = endpoint.Behaviors.Find<GenericEndpointBehavior>();
+			if (behavior == null)
 			{
-				gxc = new GenericEndpointBehavior();
-				endpoint.Behaviors.Add(gxc);
+				behavior = new GenericEndpointBehavior();
+				endpoint.Behaviors.Add(behavior);
 			}
 
-			return gxc;
+			return behavior;
 		}
 		public static void AddClientMessageInspector(ServiceEndpoint endpoint, IClientMessageInspector inspector)
 		{
