@@ -40,8 +40,7 @@ namespace Torritix.Evrovex.WebApps.Fulfillment.Client
 			using (XmlTextReader reader = new XmlTextReader(new StringReader(xml)))
 			{
 				DataContractSerializer serializer = new DataContractSerializer(typeof(AppConfig));
-				AppConfig config = (AppConfig)serializer.ReadObject(reader);
-				return config;
+				return (AppConfig)serializer.ReadObject(reader);
 			}
 		}
 
@@ -71,8 +70,7 @@ namespace Torritix.Evrovex.WebApps.Fulfillment.Client
 
 			string servicesUrl = ConfigurationManager.AppSettings["ServicesUrl"] ?? "https://services.example/";
 			Log.DebugFormat("Connecting to Services URL: {0}", servicesUrl);
-			IFulfillmentConnection connection = CreateConnection(servicesUrl);
-			return connection;
+			return CreateConnection(servicesUrl);
 
 		}
 
@@ -114,8 +112,7 @@ namespace Torritix.Evrovex.WebApps.Fulfillment.Client
 			// channel is created.
 			GenericEndpointBehavior.AddClientMessageInspector(channelFactory.Endpoint, new StpPasser());
 
-			T service = channelFactory.CreateChannel();
-			return service;
+			return channelFactory.CreateChannel();
 		}
 
 		/// <summary>

@@ -28,14 +28,12 @@ namespace  Torritix.Evrovex.WebApps.Fulfillment.Client
 
         public static string GetServiceTagPlus()
         {
-            string stp = _GetServiceTagPlus();
-            return stp;
+            return _GetServiceTagPlus();
         }
 
 		public static string GetServiceTag()
 		{
-			string stp = _GetServiceTag();
-			return stp;
+			return _GetServiceTag();
 		}
 
         #endregion

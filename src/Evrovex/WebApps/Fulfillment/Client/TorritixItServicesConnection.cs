@@ -46,8 +46,7 @@ namespace Torritix.Evrovex.WebApps.Fulfillment.Client
 			// attach to this call.
 			using (new OperationContextScope((IContextChannel)EntitlementChannel))
 			{
-				var entitlements = EntitlementChannel.GetEntitlements(_deviceID);
-				return entitlements;
+				return EntitlementChannel.GetEntitlements(_deviceID);
 			}
 		}
 
@@ -55,8 +54,7 @@ namespace Torritix.Evrovex.WebApps.Fulfillment.Client
 		{
 			using (new OperationContextScope((IContextChannel)EntitlementChannel))
 			{
-				var result = EntitlementChannel.UpdateDownloadStatus(_deviceID, entitlementID, status);
-				return result;
+				return EntitlementChannel.UpdateDownloadStatus(_deviceID, entitlementID, status);
 
 			}
 		}
@@ -71,8 +69,7 @@ namespace Torritix.Evrovex.WebApps.Fulfillment.Client
 		{
 			using (new OperationContextScope((IContextChannel)EntitlementChannel))
 			{
-				var result = EntitlementChannel.RequestDownload(_deviceID, entitlementID);
-				return result;
+				return EntitlementChannel.RequestDownload(_deviceID, entitlementID);
 			}
 		}
 
@@ -85,8 +82,7 @@ namespace Torritix.Evrovex.WebApps.Fulfillment.Client
 		{
 			using (new OperationContextScope((IContextChannel)FulfillmentChannel))
 			{
-				var downloads = FulfillmentChannel.GetPendingDownloads(_deviceID);
-				return downloads;
+				return FulfillmentChannel.GetPendingDownloads(_deviceID);
 			}
 		}
 
