@@ -58,9 +58,9 @@ namespace Torritix.Evrovex.WebApps.Fulfillment.Client
 		/// When set, CreateConnection returns this instance instead of building web channels;
 		/// passing null restores the real path.
 		/// </summary>
-		public static void SetFakeFulfillmentConnection(IFulfillmentConnection param)
+		public static void SetFakeFulfillmentConnection(IFulfillmentConnection connection)
 		{
-			_fakeFulfillmentConnection = param;
+			_fakeFulfillmentConnection = connection;
 		}
 
 		public static IFulfillmentConnection CreateConnection()
